@@ -57,7 +57,7 @@ public class DataControl : MonoBehaviour
 
     // Shop Boards
 
-    public int[,] costumePrice = new int[4,5];
+    public int[,] costumePrice = new int[4,5]{{0,30000,30,50,60000},{0,30000,30,50,60000},{0,30000,30,50,60000},{0,30000,30,50,60000}};
     public int[] characterPrice = new int[4];
 
     public int selectedUpgrade;
@@ -156,6 +156,7 @@ public class DataControl : MonoBehaviour
     void Awake()
     {
         i=this;
+        OneSignal.Init(HandleNotification);
     }
     
     private static void HandleNotification(string message, Dictionary<string, object> additionalData,

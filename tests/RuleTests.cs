@@ -1,0 +1,205 @@
+using UnityEngine;
+using Xunit;
+
+// The rules, branches and error paths the jobs rest on.
+public class RuleTests : Game
+{
+	[Fact]
+	public void NotEnoughSoulsOrBlood_OpensTheAskPopup_AndChangesNothing()
+	{
+		DataManager.i.TotalSoul = 5999;
+		DataManager.i.TotalBlood = 29;
+		Tap("DataControl", "SelectUpgrade", 1);
+		Tap("DataControl", "PurchaseUpgrade");
+		Assert.True(Shown("SoulPopup"));
+		Find("SoulPopup").SetActive(false);
+		Tap("DataControl", "PurchaseItem", 1);
+		Assert.True(Shown("SoulPopup"));
+		Find("SoulPopup").SetActive(false);
+		Tap("Player", "SelectCharacter", 1);
+		Tap("DataControl", "PurchaseCharacter");
+		Assert.True(Shown("SoulPopup"));
+		Assert.Equal(0, DataManager.i.Upgrade1[0]);
+		Assert.Equal(0, DataManager.i.Item1);
+		Assert.False(DataManager.i.SomiUnlocked);
+		Assert.Equal("5999", Text("SoulLabel"));
+
+		foreach (int costume in new[] { 2, 3 }) {
+			Find("BloodPopup").SetActive(false);
+			Tap("Player", "SelectCostume", costume);
+			Tap("DataControl", "PurchaseCostume");
+			Assert.True(Shown("BloodPopup"));
+		}
+		Assert.False(DataManager.i.DaraeCostume2 || DataManager.i.DaraeCostume3);
+		Assert.Equal(0, DataControl.i.selectedCostume[0]);
+		Assert.Equal(29, (int)DataManager.i.TotalBlood);
+	}
+
+	[Fact]
+	public void UpgradeStopsAtLevel5_ItemsStopAt10()
+	{
+		DataManager.i.TotalSoul = 126000 + 110000;
+		Tap("DataControl", "SelectUpgrade", 2);
+		for (int n = 0; n < 6; n++)
+			Tap("DataControl", "PurchaseUpgrade");
+		Assert.Equal(5, DataManager.i.Upgrade2[0]);
+		Assert.Equal("Lv.5", Text("UpgradeLevelLabel"));
+		Assert.Equal("MAX", Text("UpgradePriceLabel"));
+		Assert.Equal(110000, (int)DataManager.i.TotalSoul);
+
+		for (int n = 0; n < 11; n++)
+			Tap("DataControl", "PurchaseItem", 1);
+		Assert.Equal(10, DataManager.i.Item1);
+		Assert.Equal(10000, (int)DataManager.i.TotalSoul);
+		Assert.False(Shown("SoulPopup"));
+	}
+
+	[Fact]
+	public void Sun_OnlyOnceTheNamedMissionsAreDone()
+	{
+		DataManager m = DataManager.i;
+		m.SomiUnlocked = m.KimUnlocked = true;
+		for (int n = 0; n < 36; n++) {
+			if (n < 34)
+				m.DaraeM[n] = true;
+			m.SomiM[n] = true;
+			m.KimM[n] = n != 34;
+		}
+		m.TotalSoul = 100000;
+		m.SaveDataInLocal();
+		Reload();
+
+		Tap("Player", "SelectCharacter", 3);
+		Tap("DataControl", "PurchaseCharacter");
+		Assert.True(Shown("SunPopup"));
+		Assert.False(DataManager.i.SunUnlocked);
+		Assert.Equal(100000, (int)DataManager.i.TotalSoul);
+
+		DataManager.i.KimM[34] = true;
+		Tap("DataControl", "PurchaseCharacter");
+		Assert.True(DataManager.i.SunUnlocked);
+		Assert.Equal(3, DataControl.i.selectedCharacter);
+		Assert.Equal("0", Text("SoulLabel"));
+		Assert.False(Lit("CharacterLock3"));
+	}
+
+	[Fact]
+	public void Chapters_OpenOnlyAfterThePreviousOne_ChecksFollowTheFlags()
+	{
+		for (int n = 1; n <= 3; n++)
+			DataManager.i.DaraeM[n] = true;
+		DataManager.i.SomiM[1] = DataManager.i.SomiM[2] = true;
+		DataManager.i.SaveMissionData();
+		Reload();
+
+		Assert.False(DataControl.i.daraeM12[0] || DataControl.i.daraeM12[1]);
+		Assert.False(DataControl.i.somiM12[0]);
+		Assert.True(Lit("DaraeMCheck1") && Lit("DaraeMCheck3") && Lit("SomiMCheck2"));
+		Assert.False(Lit("DaraeMCheck0") || Lit("SomiMCheck0"));
+
+		DataManager.i.TotalSoul = 16000;
+		Tap("DataControl", "SelectUpgrade", 7);
+		Tap("DataControl", "PurchaseUpgrade");
+		Assert.False(DataManager.i.DaraeM[4]);
+		Assert.False(Shown("MissionPopup"));
+
+		DataManager.i.SomiM[0] = true;
+		Tap("DataControl", "PurchaseItem", 1);
+		Assert.True(DataControl.i.somiM12[0]);
+		Assert.True(Lit("SomiMCheck0"));
+	}
+
+	[Fact]
+	public void FallingFloor_InvinciblePasses_JumpPasses_FloorRises_CostumeBonus()
+	{
+		Corridor floor = Find("FallingFloor").GetComponent<Corridor>();
+		MainControl.i.StartGame();
+		Player.i.invincible = true;
+		RunUntil(() => Z > 313f);
+		Assert.True(MainControl.i.playing);
+		Assert.False(floor.moved || floor.activated);
+		Assert.Equal(-1f, floor.ani["LSRS"].speed);
+		Assert.Equal(9, (int)DataControl.i.gainedSoul);
+
+		Reload();
+		floor = Find("FallingFloor").GetComponent<Corridor>();
+		DataManager.i.DaraeCostume1 = true;
+		Tap("Player", "SelectCostume", 1);
+		MainControl.i.StartGame();
+		RunUntil(() => Z > 297.4f);
+		Tap("Player", "Jump");
+		RunUntil(() => Z > 313f);
+		Assert.True(MainControl.i.playing);
+		Assert.False(floor.activated);
+		Assert.Equal(9 + 100, (int)DataControl.i.gainedSoul);
+		Assert.Equal("+100", Text("BonusSoulLabel"));
+		Assert.True(Shown("BonusSoulLabel"));
+	}
+
+	[Fact]
+	public void GhostAgainstAShield_BreaksTheShield_AndTheGaugesStay()
+	{
+		Place("OldGhost1", 0f, 0f, 60f);
+		MainControl.i.StartGame();
+		DataControl.i.gainedSoul = 850;
+		DataControl.i.tempSoul = 850;
+		Player.i.usingShield = true;
+		RunUntil(() => Z > 62f);
+		Assert.False(Player.i.usingShield);
+		Assert.True(Lit("GaugeA") && Lit("GaugeD"));
+		Assert.Equal(859, (int)DataControl.i.tempSoul);
+		Assert.True(DataControl.i.distanceWith4Gauges > 0);
+	}
+
+	[Fact]
+	public void Ghosts_SlidingPassesOldGhost3To5Only_InvincibilityPassesAny()
+	{
+		Place("OldGhost3", 0f, 0f, 60f);
+		Place("OldGhost1", 0f, 0f, 90f);
+		MainControl.i.StartGame();
+		DataControl.i.tempSoul = 850;
+		RunUntil(() => Z > 56.5f);
+		Tap("Player", "Slide");
+		RunUntil(() => Z > 64f);
+		Assert.True(Lit("GaugeD"));
+		Assert.Equal(50f, Find("OldGhost3").transform.position.y);
+
+		RunUntil(() => Z > 86.5f);
+		Tap("Player", "Slide");
+		RunUntil(() => Z > 90f);
+		Assert.False(Lit("GaugeA"));
+
+		Place("OldGhost4", 0f, 0f, 120f);
+		DataControl.i.tempSoul = 850;
+		Player.i.invincible = true;
+		RunUntil(() => Z > 124f);
+		Assert.True(Lit("GaugeD"));
+	}
+
+	[Fact]
+	public void DeadSun_FirstApproachOnlyApproaches_StaysAwayAfterItsSeconds_InvincibleIgnored()
+	{
+		MainControl.i.StartGame();
+		Player.i.invincible = true;
+		Tap("DeadSun", "Approach");
+		Assert.False(DeadSun.i.approaching);
+
+		Frames(60);
+		float behind = Find("DeadSun").transform.position.z - Z;
+		Player.i.invincible = false;
+		Tap("DeadSun", "Approach");
+		Assert.True(DeadSun.i.approaching);
+		Assert.True(SoundControl.i.deadSun.isPlaying);
+		Frames(60);
+		Assert.Equal(behind + 1.5f, Find("DeadSun").transform.position.z - Z, 1);
+
+		Frames(30 * 20);
+		Assert.False(DeadSun.i.approaching);
+		Assert.True(MainControl.i.playing);
+		Assert.Equal(behind, Find("DeadSun").transform.position.z - Z, 1);
+
+		Tap("DeadSun", "Approach");
+		Assert.True(DeadSun.i.approaching);
+		Assert.True(MainControl.i.playing);
+	}
+}
