@@ -23,12 +23,6 @@ public static class GameScene {
 		Live (WithScript<TextControl> ("TextControl"));
 		BuildSoundControl ();
 
-		GameObject corridors = Make ("Corridors", null, Vector3.zero);
-		Corridors cs = corridors.AddComponent<Corridors> ();
-		cs.stageOldBuild = true;
-		cs.currentStage = 6;
-		Live (corridors);
-
 		Live (WithScript<Souls> ("Souls"));
 		Live (WithScript<Ghosts> ("Ghosts"));
 		Live (WithScript<IABControl> ("IABControl"));
@@ -82,6 +76,7 @@ public static class GameScene {
 		d.soundOn = true;
 		d.vibrationOn = true;
 		d.pushOn = true;
+		d.tutorialOn = true;
 		d.tiltSensitivity = 1f;
 
 		// The mission board: chapter titles, missions and their check marks
@@ -253,6 +248,7 @@ public static class GameScene {
 		Engine.MakePrefab (item);
 		item.SetActive (true);
 		s.rankItem = item;
+		Live (go);
 	}
 
 	// ---- player ----
@@ -310,26 +306,30 @@ public static class GameScene {
 		Live (go);
 	}
 
-	// ---- stage: a straight corridor along +z, a falling floor at z=300 ----
+	// ---- stage: the old building, six straight pieces of 30 m, the third and fifth falling floors ----
 
 	static void BuildStage () {
-		for (int z = 0; z <= 350; z += 50) {
-			GameObject c = Make ("Corridor" + z, null, new Vector3 (0f, 0f, z));
-			c.tag = "NewS";
-			c.AddComponent<Corridor> ();
-			Live (c);
+		GameObject[] pieces = new GameObject[6];
+		for (int n = 0; n < pieces.Length; n++) {
+			GameObject c = Make ("Corridor" + n, null, new Vector3 (0f, 0f, 30f * n));
+			c.tag = n == 2 || n == 4 ? "OldS" : "NewS";
+			if (c.tag == "OldS") {
+				Animation ani = c.AddComponent<Animation> ();
+				foreach (string clip in new string[] { "LSRS", "RS", "LS", "RL", "LL", "LLRS1", "LSRL1", "LLRS2", "LSRL2", "LLRL1", "LLRL2", "LSRSx2" })
+					ani.AddClip (new AnimationClip { name = clip, length = 1f }, clip);
+			}
+			Corridor corridor = c.AddComponent<Corridor> ();
+			corridor.floorEffect = Make ("FloorEffect" + n, c, Vector3.zero);
+			pieces [n] = Live (c);
 		}
 
-		GameObject floor = Make ("FallingFloor", null, new Vector3 (0f, 0f, 300f));
-		floor.tag = "OldS";
-		Animation ani = floor.AddComponent<Animation> ();
-		foreach (string clip in new string[] { "LSRS", "RS", "LS", "RL", "LL", "LLRS1", "LSRL1", "LLRS2", "LSRL2", "LLRL1", "LLRL2", "LSRSx2" })
-			ani.AddClip (new AnimationClip { name = clip, length = 1f }, clip);
-		Corridor corridor = floor.AddComponent<Corridor> ();
-		corridor.fallType = 1;
-		corridor.activated = true;
-		corridor.floorEffect = Make ("FloorEffect", floor, Vector3.zero);
-		Live (floor);
+		GameObject go = Make ("Corridors", null, Vector3.zero);
+		Corridors cs = go.AddComponent<Corridors> ();
+		cs.stageOldBuild = true;
+		cs.currentStage = 6;
+		cs.pieces = pieces;
+		cs.pieceLength = 30f;
+		Live (go);
 	}
 
 	static void BuildSouls (Camera camera, GameObject counter) {
@@ -339,10 +339,12 @@ public static class GameScene {
 			"blueGinger", "yellowGinger", "brownGinger", "blueStaff", "yellowStaff", "redStaff" })
 			tex [n] = new Texture { name = n };
 
+		// twelve of each kind, waiting in the pool
 		string[] tags = { "Soul", "Song", "Candy", "Lollipop", "Staffcandy", "Gingerbread" };
 		string[] start = { "blueSoul", "whiteSong", "blueCandy", "blueLoll", "blueStaff", "blueGinger" };
-		for (int n = 0; n < tags.Length; n++) {
-			GameObject go = Make (tags [n], null, new Vector3 (0f, 0f, 10f + 5f * n));
+		for (int k = 0; k < 72; k++) {
+			int n = k % tags.Length;
+			GameObject go = Make (tags [n] + (k / tags.Length + 1), null, new Vector3 (-10f, 30f, -10f));
 			go.tag = tags [n];
 			go.layer = 10;
 			go.AddComponent<BoxCollider> ();
@@ -361,7 +363,7 @@ public static class GameScene {
 			s.blueGinger = tex ["blueGinger"]; s.yellowGinger = tex ["yellowGinger"]; s.brownGinger = tex ["brownGinger"];
 			s.blueStaff = tex ["blueStaff"]; s.yellowStaff = tex ["yellowStaff"]; s.redStaff = tex ["redStaff"];
 			s.soulRenderer.material.mainTexture = tex [start [n]];
-			Live (go);
+			Souls.i.soulPool.Add (Live (go));
 		}
 	}
 

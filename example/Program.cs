@@ -41,6 +41,9 @@ public static class Program {
 		case "push":
 			OneSignal.Deliver ("gift", new Dictionary<string, object> { { w [1], int.Parse (w [2]) } });
 			return;
+		case "focus":
+			SPFacebook.instance.ChangeFocus (w [1] == "on");
+			return;
 		case "friend":
 			SPFacebook.instance.AddFriend (w [1], int.Parse (w [2]));
 			return;

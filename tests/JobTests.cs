@@ -34,16 +34,20 @@ public class JobTests : Game
 		Assert.Equal(DataControl.i.distance * 100 + DataControl.i.gainedSoul * 10, DataControl.i.Score());
 
 		RunUntil(() => !MainControl.i.playing);
-		Assert.InRange(Z, 297f, 300f);
-		Assert.Equal(9, (int)DataControl.i.gainedSoul);
-		Assert.Equal(9, (int)DataManager.i.TotalSoul);
-		Assert.Equal("9", Text("SoulLabel"));
-		Assert.Equal(9, Saved<int>("totalsoul"));
+		Assert.True(Player.i.pFalling);
+		int gained = DataControl.i.gainedSoul;
+		Assert.Equal(gained, (int)DataManager.i.TotalSoul);
+		Assert.Equal(gained.ToString(), Text("SoulLabel"));
+		Assert.Equal(gained, Saved<int>("totalsoul"));
 
 		MainControl.i.StartGame();
 		Assert.Equal(0, (int)DataControl.i.gainedSoul);
 		Assert.Equal(0, (int)DataControl.i.distance);
 		Assert.Equal(0f, Z);
+		Assert.All(Object.FindObjectsOfType<Soul>(), s => Assert.True(s.transform.position.z < 165f || s.transform.position.y > 5f));
+		Assert.All(Object.FindObjectsOfType<Ghost>(), g => Assert.Equal(50f, g.transform.position.y));
+		Frames(60);
+		Assert.True(DataControl.i.gainedSoul > 0);
 	}
 
 	[Fact]
@@ -77,6 +81,10 @@ public class JobTests : Game
 		Assert.Equal("14000", Text("SoulLabel"));
 		Assert.Equal(new[] { 1, 0, 0, 0 }, Saved<int[]>("upgrade1"));
 		Assert.Equal(14000, Saved<int>("totalsoul"));
+
+		DataManager.i.SomiUnlocked = true;
+		Tap("Player", "SelectCharacter", 1);
+		Assert.Equal("Lv.0", Text("UpgradeLevelLabel"));
 	}
 
 	[Fact]
@@ -210,7 +218,6 @@ public class JobTests : Game
 		Assert.Contains(TextControl.i.daraeMission[0], Text("MissionPopupLabel"));
 		Player.i.PlayerDie();
 
-		Reload();
 		Assert.True(DataControl.i.daraeM12[1]);
 		Assert.True(Lit("DaraeMCheck0") && Lit("DaraeMCheck3") && !Lit("DaraeMCheck4"));
 		DataManager.i.TotalSoul = 6000;
@@ -230,17 +237,23 @@ public class JobTests : Game
 		Assert.Contains("soul", GooglePlayManager.instance.unlockedAchievements);
 		Assert.True(Saved<bool[]>("gachreceived")[(int)MbPresent.AchieveType.soul]);
 
-		Find("Facebook").SetActive(true);
 		Assert.Contains("soul", Tap("Facebook", "showAchivmentsUI"));
 	}
 
 	[Fact]
-	public void J13_Leaderboard_SubmitAndShow()
+	public void J13_Leaderboard_ARunsScoreSubmittedAtItsEnd_Shown()
 	{
-		Find("Facebook").SetActive(true);
-		Tap("Facebook", "submitScoreById", 4321);
-		Assert.Equal(4321, GooglePlayManager.instance.bestScores[DataManager.LEADERBOARD_ID]);
-		Assert.Contains("4321", Tap("Facebook", "showLeaderBoard"));
+		MainControl.i.StartGame();
+		Frames(90);
+		Player.i.PlayerDie();
+		int score = DataControl.i.Score();
+		Assert.Equal(score, GooglePlayManager.instance.bestScores[DataManager.LEADERBOARD_ID]);
+		Assert.Contains(" " + score, Tap("Facebook", "showLeaderBoard"));
+
+		MainControl.i.StartGame();
+		Frames(30);
+		Player.i.PlayerDie();
+		Assert.Equal(score, GooglePlayManager.instance.bestScores[DataManager.LEADERBOARD_ID]);
 	}
 
 	[Fact]
@@ -248,7 +261,6 @@ public class JobTests : Game
 	{
 		SPFacebook.instance.AddFriend("Mina", 500);
 		SPFacebook.instance.AddFriend("Jun", 900);
-		Find("Facebook").SetActive(true);
 		Assert.True(Shown("FBLogin") && Shown("FBRewardDesc") && !Shown("FBRank"));
 
 		Tap("Facebook", "requestFBLogin");
@@ -280,7 +292,6 @@ public class JobTests : Game
 	[Fact]
 	public void J15_PauseWhenTheAppLosesFocus()
 	{
-		Find("Facebook").SetActive(true);
 		MainControl.i.StartGame();
 		SPFacebook.instance.ChangeFocus(false);
 		Assert.Equal(0f, Time.timeScale);
@@ -334,23 +345,31 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J17_Souls_ValueByColourAndMultiplier_Magnet_Pass_BackToThePool()
+	public void J17_Souls_LaidFromThePool_ValueByColourAndMultiplier_SoulPlus_Magnet_Pass_BackToThePool()
 	{
 		MainControl.i.StartGame();
+		Assert.Equal(72 - 60, Souls.i.soulPool.Count);
+		Assert.True(Near(new Vector3(0f, 0f, 1.5f), Find("Gingerbread1").transform.position));
 		DataControl.i.soulMultiply = 2;
-		Place("Song", 2f, 0f, 12f);
-		Place("Gingerbread", 2f, 0f, 35f);
-		RunUntil(() => Z > 16f);
-		Assert.Equal(2, (int)DataControl.i.gainedSoul);
-		Assert.Contains(Find("Song"), Souls.i.soulPool);
+		RunUntil(() => Z > 8f);
+		// Gingerbread1 (2), Soul2 (1) and Song2 (2) taken, doubled; Lollipop1 behind the start passed
+		Assert.Equal(10, (int)DataControl.i.gainedSoul);
+		Assert.Contains(Find("Lollipop1"), Souls.i.soulPool);
 
 		Player.i.usingSoulPlus = true;
+		RunUntil(() => Z > 12.5f);
+		// red: Candy2 3, Lollipop2 4
+		Assert.Equal(10 + 14, (int)DataControl.i.gainedSoul);
+		Assert.Contains(Find("Gingerbread1"), Souls.i.soulPool);
+		Assert.True(Near(new Vector3(-10, 30, -10), Find("Gingerbread1").transform.position));
+
+		Player.i.usingSoulPlus = false;
 		Player.i.usingMagnet = true;
-		Frames(110);
-		Assert.Equal(2 + 6 + 8 + 6 + 8, (int)DataControl.i.gainedSoul);
-		Assert.Equal(30, (int)DataControl.i.tempSoul);
-		Assert.Equal(6, Souls.i.soulPool.Count);
-		Assert.True(Near(new Vector3(-10, 30, -10), Find("Gingerbread").transform.position));
+		RunUntil(() => Find("Soul3").GetComponent<Soul>().taken);
+		Assert.True(Z < 20f);
+
+		RunUntil(() => Z > 30.5f);
+		Assert.Contains(Object.FindObjectsOfType<Soul>(), soul => Near(new Vector3(0f, 0f, 166.5f), soul.transform.position));
 	}
 
 	[Fact]
@@ -382,78 +401,77 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J19_ItemPlacing_ByDistance_TurnedWithTheCorridor_Reset()
+	public void J19_ItemPlacing_OnALaidPiecePast250m_ResetAtANewRun()
 	{
 		string[] items = { "ItemShield", "ItemBooster", "ItemMagnet", "ItemSlow", "ItemSoul", "ItemScore" };
-		GameObject c = Find("Corridor300");
-		DataControl.i.distance = 200;
-		Tap("PlayItems", "SpawnItem", c);
+		DataControl.i.tutorialOn = false;
+		MainControl.i.StartGame();
+		Player.i.invincible = true;
+		RunUntil(() => Z > 245f);
 		Assert.All(items, n => Assert.Equal(50f, Find(n).transform.position.y));
 
-		DataControl.i.distance = 300;
-		Tap("PlayItems", "SpawnItem", c);
+		RunUntil(() => System.Array.Exists(items, n => Find(n).transform.position.y < 5f));
 		GameObject placed = Find(System.Array.Find(items, n => Find(n).transform.position.y < 5f));
-		Assert.True(Near(new Vector3(0f, 2.5f, 295f), placed.transform.position));
-		Tap("PlayItems", "RotateItems", c);
-		Assert.True(Near(new Vector3(0f, 2.5f, 305f), placed.transform.position));
+		Assert.InRange(Z, 250f, 280f);
+		float far = Mathf.Round(Z / 30f) * 30f + 150f;
+		Assert.True(Near(new Vector3(0f, 2.5f, far - 5f), placed.transform.position));
 
-		c.transform.eulerAngles = new Vector3(0f, 90f, 0f);
-		DataControl.i.distance = 1200;
-		Tap("PlayItems", "SpawnItem", c);
-		Assert.True(Near(new Vector3(-10f, 2.5f, 300f), Find("Blood").transform.position));
-		Tap("PlayItems", "SpawnEventItem", c);
-		Assert.Equal(50f, Find("ItemEventBok").transform.position.y);
-
-		Tap("PlayItems", "ResetItems");
-		Assert.Equal(50f, Find("Blood").transform.position.y);
+		MainControl.i.StartGame();
 		Assert.Equal(50f, placed.transform.position.y);
-		Assert.False(PlayItems.i.bloodSpawned || PlayItems.i.itemSpawned || PlayItems.i.itemSpawned250);
+		Assert.False(PlayItems.i.itemSpawned || PlayItems.i.itemSpawned250);
 	}
 
 	[Fact]
-	public void J20_FallingFloor_FallsAsThePlayerNears_AndKills()
+	public void J20_FallingFloor_ArmedWhenLaid_FallsAsThePlayerNears_AndKills()
 	{
-		Corridor floor = Find("FallingFloor").GetComponent<Corridor>();
+		Corridor floor = Find("Corridor2").GetComponent<Corridor>();
 		MainControl.i.StartGame();
+		Assert.False(floor.activated);
+		RunUntil(() => floor.activated);
+		Assert.Equal(240f, floor.transform.position.z);
+
 		RunUntil(() => floor.moved);
-		Assert.InRange(Z, 276f, 278f);
-		Assert.True(floor.ani.IsPlaying("LSRS"));
+		Assert.InRange(Z, 216f, 218f);
 		Assert.True(SoundControl.i.groundFall2.isPlaying);
 		Assert.True(MainControl.i.playing);
 
 		RunUntil(() => !MainControl.i.playing);
 		Assert.True(Player.i.pFalling);
 		Assert.Equal(3, MenuControl.i.dieType);
+		Assert.Equal(1, DataControl.i.dieByFall[0]);
 	}
 
 	[Fact]
-	public void J21_Ghost_Approaches_SoundsAndMoves_HitEmptiesTheGauges_ThenBackToPool()
+	public void J21_Ghost_PlacedOnALaidPiece_Approaches_SoundsAndMoves_HitEmptiesTheGauges_ThenBackToPool()
 	{
-		Place("OverGhost2", 0f, 0f, 60f);
-		Animation ani = Find("OverGhost2").GetComponent<Animation>();
+		GameObject ghost = Find("OldGhost5");
+		Animation ani = ghost.GetComponent<Animation>();
 		MainControl.i.StartGame();
-		DataControl.i.gainedSoul = 450;
-		DataControl.i.tempSoul = 450;
-		Frames(2);
+		RunUntil(() => ghost.transform.position.y < 10f);
+		Assert.True(Near(new Vector3(0f, 0f, 180f), ghost.transform.position));
+		Frames(1);
 		Assert.Equal(0f, ani["Move"].speed);
 
-		RunUntil(() => Z > 41f);
-		Assert.True(SoundControl.i.overghost2.isPlaying);
+		DataControl.i.gainedSoul = 450;
+		DataControl.i.tempSoul = 450;
+		RunUntil(() => Z > 166f);
+		Assert.True(SoundControl.i.oldghost5.isPlaying);
 		Assert.Equal(1f, ani["Move"].speed);
 		Assert.True(Lit("GaugeB"));
 
-		RunUntil(() => Z > 59f);
+		RunUntil(() => Z > 179f);
 		Assert.False(Lit("GaugeA") || Lit("GaugeB"));
 		Assert.Equal(DataControl.i.gainedSoul % 200, (int)DataControl.i.tempSoul);
 		Assert.True(CharacterAni.i.ani.IsPlaying("Interrupted"));
 
-		RunUntil(() => Z > 64f);
-		Assert.Equal(50f, Find("OverGhost2").transform.position.y);
+		RunUntil(() => Z > 184f);
+		Assert.Equal(50f, ghost.transform.position.y);
 	}
 
 	[Fact]
 	public void J22_DeadSun_SecondApproachCatches_Kills_ShowsItsFace_Darkens_Resets()
 	{
+		DataControl.i.tutorialOn = false;
 		MainControl.i.StartGame();
 		Frames(30);
 		Tap("DeadSun", "Approach");
@@ -478,7 +496,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J23_CameraFollowsThePlayer_AndResets()
+	public void J23_CameraFollowsThePlayer_AndResetsAtANewRun()
 	{
 		MainControl.i.StartGame();
 		Frames(60);
@@ -487,7 +505,31 @@ public class JobTests : Game
 		Assert.InRange(target.z - cam.position.z, 3.4f, 3.6f);
 		Assert.True(Vector3.Dot(cam.forward, (target - cam.position).normalized) > 0.999f);
 
-		Tap("Camera", "ResetCamera");
+		Player.i.PlayerDie();
+		cam.eulerAngles = new Vector3(0f, 90f, 0f);
+		MainControl.i.StartGame();
 		Assert.True(Near(new Vector3(26f, 0f, 0f), cam.eulerAngles));
+	}
+
+	[Fact]
+	public void J24_TheTutorialRun_NoItemsOrDeadSun_ItsEndMarksTheTutorialPassed()
+	{
+		string[] items = { "ItemShield", "ItemBooster", "ItemMagnet", "ItemSlow", "ItemSoul", "ItemScore" };
+		MainControl.i.StartGame();
+		Assert.True(Corridors.i.stageTutorial);
+		Player.i.invincible = true;
+		RunUntil(() => Z > 280f);
+		Assert.All(items, n => Assert.Equal(50f, Find(n).transform.position.y));
+		Player.i.invincible = false;
+		Tap("DeadSun", "Approach");
+		Assert.False(DeadSun.i.approaching);
+
+		Player.i.PlayerDie();
+		Assert.True(Saved<bool>("tutorialpassed"));
+		Assert.False(Saved<bool>("tutorialon"));
+		MainControl.i.StartGame();
+		Assert.False(Corridors.i.stageTutorial);
+		Frames(1);
+		Assert.True(DataManager.i.DaraeM[0]);
 	}
 }

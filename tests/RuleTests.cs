@@ -112,51 +112,99 @@ public class RuleTests : Game
 	[Fact]
 	public void FallingFloor_InvinciblePasses_JumpPasses_FloorRises_CostumeBonus()
 	{
-		Corridor floor = Find("FallingFloor").GetComponent<Corridor>();
+		Corridor floor = Find("Corridor2").GetComponent<Corridor>();
 		MainControl.i.StartGame();
 		Player.i.invincible = true;
-		RunUntil(() => Z > 313f);
+		RunUntil(() => Z > 253f);
 		Assert.True(MainControl.i.playing);
 		Assert.False(floor.moved || floor.activated);
-		Assert.Equal(-1f, floor.ani["LSRS"].speed);
-		Assert.Equal(9, (int)DataControl.i.gainedSoul);
+		Assert.Equal(-1f, floor.ani["LLRS2"].speed);
 
 		Reload();
-		floor = Find("FallingFloor").GetComponent<Corridor>();
+		floor = Find("Corridor2").GetComponent<Corridor>();
 		DataManager.i.DaraeCostume1 = true;
 		Tap("Player", "SelectCostume", 1);
 		MainControl.i.StartGame();
-		RunUntil(() => Z > 297.4f);
+		RunUntil(() => floor.activated);
+		floor.fallType = 1;
+		RunUntil(() => Z > 237.4f);
 		Tap("Player", "Jump");
-		RunUntil(() => Z > 313f);
+		RunUntil(() => Z > 250f);
+		int before = DataControl.i.gainedSoul;
+		RunUntil(() => !floor.activated);
 		Assert.True(MainControl.i.playing);
-		Assert.False(floor.activated);
-		Assert.Equal(9 + 100, (int)DataControl.i.gainedSoul);
+		Assert.True(DataControl.i.gainedSoul >= before + 100);
 		Assert.Equal("+100", Text("BonusSoulLabel"));
 		Assert.True(Shown("BonusSoulLabel"));
+		Frames(31);
+		Assert.False(Shown("BonusSoulLabel"));
+	}
+
+	[Fact]
+	public void Ghosts_OneAtATime_OldGhost2MovesOnlyWhilePlaced()
+	{
+		GameObject g2 = Find("OldGhost2");
+		MainControl.i.StartGame();
+		Player.i.invincible = true;
+		RunUntil(() => Ghosts.i.oldG2Spawned);
+		Assert.Equal(360f, g2.transform.position.z);
+		Assert.Single(Object.FindObjectsOfType<Ghost>(), g => g.transform.position.y < 10f);
+
+		RunUntil(() => Z > 330f);
+		Assert.True(g2.transform.position.z > 360f);
+		RunUntil(() => !Ghosts.i.oldG2Spawned);
+		Assert.Equal(50f, g2.transform.position.y);
+	}
+
+	[Fact]
+	public void Items_BloodPast1000m_TurnedWithTheirPiece_NoEventItemOffEvent()
+	{
+		GameObject c = Find("Corridor5");
+		c.transform.eulerAngles = new Vector3(0f, 90f, 0f);
+		DataControl.i.distance = 1200;
+		Tap("PlayItems", "SpawnItem", c);
+		Assert.True(Near(new Vector3(-10f, 2.5f, 150f), Find("Blood").transform.position));
+		GameObject placed = Find(System.Array.Find(new[] { "ItemShield", "ItemBooster", "ItemMagnet", "ItemSlow", "ItemSoul", "ItemScore" },
+			n => Find(n).transform.position.y < 5f));
+		Assert.True(Near(new Vector3(-5f, 2.5f, 150f), placed.transform.position));
+		Tap("PlayItems", "RotateItems", c);
+		Assert.True(Near(new Vector3(5f, 2.5f, 150f), placed.transform.position));
+		Tap("PlayItems", "SpawnEventItem", c);
+		Assert.Equal(50f, Find("ItemEventBok").transform.position.y);
+	}
+
+	[Fact]
+	public void FacebookLoginReward_TakenAfterThePanelIsClosed_StillAddsTheSouls()
+	{
+		Tap("Facebook", "requestFBLogin");
+		Find("Facebook").SetActive(false);
+		Tap("PopupReward", "OnClickReward");
+		Assert.Equal("1000", Text("SoulLabel"));
+		Assert.Equal(1000, Saved<int>("totalsoul"));
+		Assert.True(Saved<bool>("rcvfblogincps"));
 	}
 
 	[Fact]
 	public void GhostAgainstAShield_BreaksTheShield_AndTheGaugesStay()
 	{
-		Place("OldGhost1", 0f, 0f, 60f);
 		MainControl.i.StartGame();
+		Place("OldGhost1", 0f, 0f, 60f);
 		DataControl.i.gainedSoul = 850;
 		DataControl.i.tempSoul = 850;
 		Player.i.usingShield = true;
 		RunUntil(() => Z > 62f);
 		Assert.False(Player.i.usingShield);
 		Assert.True(Lit("GaugeA") && Lit("GaugeD"));
-		Assert.Equal(859, (int)DataControl.i.tempSoul);
+		Assert.Equal(DataControl.i.gainedSoul, DataControl.i.tempSoul);
 		Assert.True(DataControl.i.distanceWith4Gauges > 0);
 	}
 
 	[Fact]
 	public void Ghosts_SlidingPassesOldGhost3To5Only_InvincibilityPassesAny()
 	{
+		MainControl.i.StartGame();
 		Place("OldGhost3", 0f, 0f, 60f);
 		Place("OldGhost1", 0f, 0f, 90f);
-		MainControl.i.StartGame();
 		DataControl.i.tempSoul = 850;
 		RunUntil(() => Z > 56.5f);
 		Tap("Player", "Slide");
@@ -179,6 +227,7 @@ public class RuleTests : Game
 	[Fact]
 	public void DeadSun_FirstApproachOnlyApproaches_StaysAwayAfterItsSeconds_InvincibleIgnored()
 	{
+		DataControl.i.tutorialOn = false;
 		MainControl.i.StartGame();
 		Player.i.invincible = true;
 		Tap("DeadSun", "Approach");
@@ -190,6 +239,7 @@ public class RuleTests : Game
 		Tap("DeadSun", "Approach");
 		Assert.True(DeadSun.i.approaching);
 		Assert.True(SoundControl.i.deadSun.isPlaying);
+		Player.i.invincible = true;
 		Frames(60);
 		Assert.Equal(behind + 1.5f, Find("DeadSun").transform.position.z - Z, 1);
 
@@ -198,6 +248,7 @@ public class RuleTests : Game
 		Assert.True(MainControl.i.playing);
 		Assert.Equal(behind, Find("DeadSun").transform.position.z - Z, 1);
 
+		Player.i.invincible = false;
 		Tap("DeadSun", "Approach");
 		Assert.True(DeadSun.i.approaching);
 		Assert.True(MainControl.i.playing);

@@ -28,11 +28,24 @@ public class MainControl : MonoBehaviour {
 		PlayItems.i.ResetItems ();
 		DeadSun.i.ResetDeadSun ();
 		Player.i.ResetPlayer ();
+		PlayerCamera.i.ResetCamera ();
+		Corridors.i.stageTutorial = DataControl.i.tutorialOn;
+		Souls.i.ResetSouls ();
+		Ghosts.i.ResetGhosts ();
+		Corridors.i.ResetCorridors ();
 		playing = true;
 	}
 
 	public void GameOver () {
 		playing = false;
+		if (Corridors.i.stageTutorial) {
+			DataManager.i.TutorialPassed = true;
+			DataControl.i.tutorialOn = false;
+			DataControl.i.SaveOptionData ();
+		}
 		DataControl.i.CheckData ();
+		MenuControl.i.CheckViewMission ();
+		if (DataManager.i.FBEventReceiver)
+			DataManager.i.FBEventReceiver.SendMessage ("submitScoreById", DataControl.i.Score ());
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class MenuControl : MonoBehaviour {
 
@@ -179,6 +180,13 @@ public class MenuControl : MonoBehaviour {
 	public void BonusSoulEffect (string amount) {
 		bonusSoulLabel.text = "+" + amount;
 		bonusSoulLabel.gameObject.SetActive (true);
+		StopCoroutine ("HideBonusSoul");
+		StartCoroutine ("HideBonusSoul");
+	}
+
+	IEnumerator HideBonusSoul () {
+		yield return new WaitForSeconds (1f);
+		bonusSoulLabel.gameObject.SetActive (false);
 	}
 
 	public void showRewardPopup (GameObject receiver, PopupReward.RewardType type, int value, string title, string icon, string desc, string btnIcon, string btnText) {

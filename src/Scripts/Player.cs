@@ -161,6 +161,10 @@ public class Player : MonoBehaviour {
 
 	public void PlayerClash (string type) {
 		if (type == "Fall" && !pFalling) {
+			// an overpass floor has counted Kim's fall itself (Corridor.DetectFall)
+			if (MenuControl.i.dieType != 16 || DataControl.i.selectedCharacter != 2 || !DataControl.i.kimM12 [0]) {
+				DataControl.i.dieByFall [DataControl.i.selectedCharacter]++;
+			}
 			pFalling = true;
 			PlayerDie ();
 		}
@@ -195,6 +199,7 @@ public class Player : MonoBehaviour {
 			MenuControl.i.ApplyCharacterData ();
 			MenuControl.i.ApplyCostumeData ();
 			MenuControl.i.SetCostumePurchaseButton ();
+			MenuControl.i.ApplyUpgradeData (DataControl.i.selectedUpgrade);
 		} else {
 			DataControl.i.selectedLockedCharacter = n;
 		}

@@ -31,7 +31,7 @@ public class PopupReward : MonoBehaviour {
 		if (type == RewardType.Reward_FBLogin_Soul) {
 			DataManager.i.RcvFBLoginCps = true;
 			DataManager.i.SaveDataInLocal ();
-			GameObject target = receiver != null ? receiver : DataManager.i.FBEventReceiver;
+			GameObject target = receiver != null ? receiver : MenuControl.i.gameObject;
 			target.SendMessage ("receivedSoul", value);
 		}
 		gameObject.SetActive (false);
