@@ -44,6 +44,8 @@ public abstract class Game : IDisposable
 		Assert.True(done(), "never happened");
 	}
 
+	protected static readonly string[] PlayItemNames = { "ItemShield", "ItemBooster", "ItemMagnet", "ItemSlow", "ItemSoul", "ItemScore" };
+
 	protected static float Z => Player.i.player.transform.position.z;
 
 	protected static GameObject Find(string name) => GameScene.Find(name);

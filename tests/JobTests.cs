@@ -403,15 +403,14 @@ public class JobTests : Game
 	[Fact]
 	public void J19_ItemPlacing_OnALaidPiecePast250m_ResetAtANewRun()
 	{
-		string[] items = { "ItemShield", "ItemBooster", "ItemMagnet", "ItemSlow", "ItemSoul", "ItemScore" };
 		DataControl.i.tutorialOn = false;
 		MainControl.i.StartGame();
 		Player.i.invincible = true;
 		RunUntil(() => Z > 245f);
-		Assert.All(items, n => Assert.Equal(50f, Find(n).transform.position.y));
+		Assert.All(PlayItemNames, n => Assert.Equal(50f, Find(n).transform.position.y));
 
-		RunUntil(() => System.Array.Exists(items, n => Find(n).transform.position.y < 5f));
-		GameObject placed = Find(System.Array.Find(items, n => Find(n).transform.position.y < 5f));
+		RunUntil(() => System.Array.Exists(PlayItemNames, n => Find(n).transform.position.y < 5f));
+		GameObject placed = Find(System.Array.Find(PlayItemNames, n => Find(n).transform.position.y < 5f));
 		Assert.InRange(Z, 250f, 280f);
 		float far = Mathf.Round(Z / 30f) * 30f + 150f;
 		Assert.True(Near(new Vector3(0f, 2.5f, far - 5f), placed.transform.position));
@@ -514,12 +513,11 @@ public class JobTests : Game
 	[Fact]
 	public void J24_TheTutorialRun_NoItemsOrDeadSun_ItsEndMarksTheTutorialPassed()
 	{
-		string[] items = { "ItemShield", "ItemBooster", "ItemMagnet", "ItemSlow", "ItemSoul", "ItemScore" };
 		MainControl.i.StartGame();
 		Assert.True(Corridors.i.stageTutorial);
 		Player.i.invincible = true;
 		RunUntil(() => Z > 280f);
-		Assert.All(items, n => Assert.Equal(50f, Find(n).transform.position.y));
+		Assert.All(PlayItemNames, n => Assert.Equal(50f, Find(n).transform.position.y));
 		Player.i.invincible = false;
 		Tap("DeadSun", "Approach");
 		Assert.False(DeadSun.i.approaching);

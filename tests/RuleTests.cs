@@ -164,8 +164,7 @@ public class RuleTests : Game
 		DataControl.i.distance = 1200;
 		Tap("PlayItems", "SpawnItem", c);
 		Assert.True(Near(new Vector3(-10f, 2.5f, 150f), Find("Blood").transform.position));
-		GameObject placed = Find(System.Array.Find(new[] { "ItemShield", "ItemBooster", "ItemMagnet", "ItemSlow", "ItemSoul", "ItemScore" },
-			n => Find(n).transform.position.y < 5f));
+		GameObject placed = Find(System.Array.Find(PlayItemNames, n => Find(n).transform.position.y < 5f));
 		Assert.True(Near(new Vector3(-5f, 2.5f, 150f), placed.transform.position));
 		Tap("PlayItems", "RotateItems", c);
 		Assert.True(Near(new Vector3(5f, 2.5f, 150f), placed.transform.position));

@@ -20,11 +20,9 @@ public class Ghosts : MonoBehaviour {
 
 	void Update () {
 		foreach (Ghost g in ghosts) {
-			if (g.transform.position.y > 10f && g.tag == "OverGhost1") {
-				overG1Spawned = false;
-			}
-			if (g.transform.position.y > 10f && g.tag == "OldGhost2") {
-				oldG2Spawned = false;
+			if (g.transform.position.y > 10f) {
+				overG1Spawned &= g.tag != "OverGhost1";
+				oldG2Spawned &= g.tag != "OldGhost2";
 			}
 		}
 	}
