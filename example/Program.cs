@@ -24,7 +24,11 @@ public static class Program {
 			Console.WriteLine ("> " + line);
 			if (line.StartsWith ("#"))
 				continue;
-			Run (line.Split (new char[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries));
+			try {
+				Run (line.Split (new char[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries));
+			} catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException) {
+				Console.WriteLine ("bad command: " + line + " (" + e.Message + ")");
+			}
 		}
 	}
 

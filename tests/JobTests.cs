@@ -415,6 +415,10 @@ public class JobTests : Game
 		float far = Mathf.Round(Z / 30f) * 30f + 150f;
 		Assert.True(Near(new Vector3(0f, 2.5f, far - 5f), placed.transform.position));
 
+		// One item before 500 m
+		RunUntil(() => Z > 470f);
+		Assert.All(PlayItemNames, n => Assert.Equal(50f, Find(n).transform.position.y));
+
 		MainControl.i.StartGame();
 		Assert.Equal(50f, placed.transform.position.y);
 		Assert.False(PlayItems.i.itemSpawned || PlayItems.i.itemSpawned250);

@@ -138,6 +138,14 @@ public class RuleTests : Game
 		Assert.True(Shown("BonusSoulLabel"));
 		Frames(31);
 		Assert.False(Shown("BonusSoulLabel"));
+
+		// Passed running along +x, the costume gives the same bonus
+		floor.activated = true;
+		Player.i.pDir = 2;
+		Player.i.player.transform.position = floor.transform.position + new Vector3(11.9f, 0f, 0f);
+		before = DataControl.i.gainedSoul;
+		RunUntil(() => !floor.activated);
+		Assert.Equal(before + 100, (int)DataControl.i.gainedSoul);
 	}
 
 	[Fact]

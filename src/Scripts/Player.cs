@@ -124,8 +124,15 @@ public class Player : MonoBehaviour {
 		StartCoroutine ("EndItem", 6);
 	}
 
+	// Only the newest timer of an item ends it, so an item taken again runs its full time.
+	int[] itemTimers = new int[7];
+
 	IEnumerator EndItem (int n) {
+		int timer = ++itemTimers [n];
 		yield return new WaitForSeconds (itemTime);
+		if (timer != itemTimers [n]) {
+			yield break;
+		}
 		if (n == 2) {
 			usingBooster = false;
 			invincible = false;

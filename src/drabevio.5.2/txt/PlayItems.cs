@@ -74,7 +74,7 @@ public class PlayItems : MonoBehaviour {
         if (DataControl.i.distance < 250.0f)
             return;
 
-        if (!itemSpawned || (!itemSpawned250 && DataControl.i.distance < 500.0f)) {
+        if ((!itemSpawned && DataControl.i.distance >= 500.0f) || (!itemSpawned250 && DataControl.i.distance < 500.0f)) {
             // 0 - 5
             int newItem = Random.Range (0, 6);
             

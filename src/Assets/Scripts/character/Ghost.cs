@@ -137,6 +137,8 @@ public class Ghost : MonoBehaviour
             ani["Move"].speed = 1f;
             moved = true;
         }
+
+        CollideGhost(0.8f, 2f);
     }
 
     public void PlayOverG4()
