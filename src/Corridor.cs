@@ -229,110 +229,52 @@ public class Corridor : MonoBehaviour {
 			ani.Play (fType[fallType-1]);
 			moved = false;
 			activated = false;
-			if ((DataControl.i.selectedCharacter == 0 && DataControl.i.selectedCostume[0] == 1) || (DataControl.i.selectedCharacter == 0 && DataControl.i.selectedCostume[0] == 2) || (DataControl.i.selectedCharacter == 3 && DataControl.i.selectedCostume[3] == 2)) {
-				if (DataControl.i.CheckEvent () == "Halloween") {
-					if (System.DateTime.Now.Hour == 8 || System.DateTime.Now.Hour == 9) {
-						DataControl.i.gainedSoul += 200;
-						DataControl.i.tempSoul += 200;
-						MenuControl.i.BonusSoulEffect ("200");
-						return;
-					}
-				}
-				DataControl.i.gainedSoul += 100;
-				DataControl.i.tempSoul += 100;
-				MenuControl.i.BonusSoulEffect ("100");
-			} else {
-				if (DataControl.i.CheckEvent () == "Halloween") {
-					if (System.DateTime.Now.Hour == 8 || System.DateTime.Now.Hour == 9) {
-						DataControl.i.gainedSoul += 100;
-						DataControl.i.tempSoul += 100;
-						MenuControl.i.BonusSoulEffect ("100");
-						return;
-					}
-				}
-			}
+			PassBonus ();
 		} else if (Player.i.pDir == 2 && Mathf.Abs(Player.i.player.transform.position.z-transform.position.z) <1.5f && Player.i.player.transform.position.x-transform.position.x > 12f) {
 			ani[fType[fallType-1]].speed = -1f;
 			ani[fType[fallType-1]].time = 0.05f;
 			ani.Play (fType[fallType-1]);
 			moved = false;
 			activated = false;
-			if ((DataControl.i.selectedCharacter == 0 && DataControl.i.selectedCostume[0] == 1) || (DataControl.i.selectedCharacter == 0 && DataControl.i.selectedCostume[0] == 2) || (DataControl.i.selectedCharacter == 3 && DataControl.i.selectedCostume[3] == 2)) {
-				if (DataControl.i.CheckEvent () == "Halloween") {
-					if (System.DateTime.Now.Hour == 8 || System.DateTime.Now.Hour == 9) {
-						DataControl.i.gainedSoul += 200;
-						DataControl.i.tempSoul += 200;
-						MenuControl.i.BonusSoulEffect ("200");
-						return;
-					}
-				}
-				DataControl.i.gainedSoul += 100;
-				DataControl.i.tempSoul += 100;
-				MenuControl.i.BonusSoulEffect ("100");
-			} else {
-				if (DataControl.i.CheckEvent () == "Halloween") {
-					if (System.DateTime.Now.Hour == 8 || System.DateTime.Now.Hour == 9) {
-						DataControl.i.gainedSoul += 100;
-						DataControl.i.tempSoul += 100;
-						MenuControl.i.BonusSoulEffect ("100");
-						return;
-					}
-				}
-			}
+			PassBonus ();
 		} else if (Player.i.pDir == 3 && Mathf.Abs(Player.i.player.transform.position.x-transform.position.x) <1.5f && transform.position.z-Player.i.player.transform.position.z > 12f) {
 			ani[fType[fallType-1]].speed = -1f;
 			ani[fType[fallType-1]].time = 0.05f;
 			ani.Play (fType[fallType-1]);
 			moved = false;
 			activated = false;
-			if ((DataControl.i.selectedCharacter == 0 && DataControl.i.selectedCostume[0] == 1) || (DataControl.i.selectedCharacter == 0 && DataControl.i.selectedCostume[0] == 2) || (DataControl.i.selectedCharacter == 3 && DataControl.i.selectedCostume[3] == 2)) {
-				if (DataControl.i.CheckEvent () == "Halloween") {
-					if (System.DateTime.Now.Hour == 8 || System.DateTime.Now.Hour == 9) {
-						DataControl.i.gainedSoul += 200;
-						DataControl.i.tempSoul += 200;
-						MenuControl.i.BonusSoulEffect ("200");
-						return;
-					}
-				}
-				DataControl.i.gainedSoul += 100;
-				DataControl.i.tempSoul += 100;
-				MenuControl.i.BonusSoulEffect ("100");
-			} else {
-				if (DataControl.i.CheckEvent () == "Halloween") {
-					if (System.DateTime.Now.Hour == 8 || System.DateTime.Now.Hour == 9) {
-						DataControl.i.gainedSoul += 100;
-						DataControl.i.tempSoul += 100;
-						MenuControl.i.BonusSoulEffect ("100");
-						return;
-					}
-				}
-			}
+			PassBonus ();
 		} else if (Player.i.pDir == 4 && Mathf.Abs(Player.i.player.transform.position.z-transform.position.z) <1.5f && transform.position.x-Player.i.player.transform.position.x > 12f) {
 			ani[fType[fallType-1]].speed = -1f;
 			ani[fType[fallType-1]].time = 0.05f;
 			ani.Play (fType[fallType-1]);
 			moved = false;
 			activated = false;
-			if ((DataControl.i.selectedCharacter == 0 && DataControl.i.selectedCostume[0] == 1) || (DataControl.i.selectedCharacter == 0 && DataControl.i.selectedCostume[0] == 2) || (DataControl.i.selectedCharacter == 3 && DataControl.i.selectedCostume[3] == 2)) {
-				if (DataControl.i.CheckEvent () == "Halloween") {
-					if (System.DateTime.Now.Hour == 8 || System.DateTime.Now.Hour == 9) {
-						DataControl.i.gainedSoul += 200;
-						DataControl.i.tempSoul += 200;
-						MenuControl.i.BonusSoulEffect ("200");
-						return;
-					}
+			PassBonus ();
+		}
+	}
+	
+	// Souls for passing a falling floor: the costume's bonus, and Halloween's in its hours
+	public void PassBonus () {
+		if ((DataControl.i.selectedCharacter == 0 && DataControl.i.selectedCostume[0] == 1) || (DataControl.i.selectedCharacter == 0 && DataControl.i.selectedCostume[0] == 2) || (DataControl.i.selectedCharacter == 3 && DataControl.i.selectedCostume[3] == 2)) {
+			if (DataControl.i.CheckEvent () == "Halloween") {
+				if (System.DateTime.Now.Hour == 8 || System.DateTime.Now.Hour == 9) {
+					DataControl.i.gainedSoul += 200;
+					DataControl.i.tempSoul += 200;
+					MenuControl.i.BonusSoulEffect ("200");
+					return;
 				}
-				DataControl.i.gainedSoul += 100;
-				DataControl.i.tempSoul += 100;
-				MenuControl.i.BonusSoulEffect ("100");
-			} else {
-				if (DataControl.i.CheckEvent () == "Halloween") {
-					if (System.DateTime.Now.Hour == 8 || System.DateTime.Now.Hour == 9) {
-						DataControl.i.gainedSoul += 100;
-						DataControl.i.tempSoul += 100;
-						MenuControl.i.BonusSoulEffect ("100");
-						return;
-					}
+			}
+			DataControl.i.gainedSoul += 100;
+			DataControl.i.tempSoul += 100;
+			MenuControl.i.BonusSoulEffect ("100");
+		} else {
+			if (DataControl.i.CheckEvent () == "Halloween") {
+				if (System.DateTime.Now.Hour == 8 || System.DateTime.Now.Hour == 9) {
+					DataControl.i.gainedSoul += 100;
+					DataControl.i.tempSoul += 100;
+					MenuControl.i.BonusSoulEffect ("100");
+					return;
 				}
 			}
 		}
