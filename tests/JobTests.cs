@@ -2,11 +2,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// One test per job of ../shared/JOBS.md, started where the list says.
+// One test per job the game offers, started where a player starts it.
 public class JobTests : Game
 {
 	[Fact]
-	public void J01_StartUp_LoadsSaves_ChecksMissions_ShowsTexts_ReportsAchievements()
+	public void StartUp_LoadsSaves_ChecksMissions_ShowsTexts_ReportsAchievements()
 	{
 		DataManager.i.TotalSoul = 1234;
 		DataManager.i.DaraeM[0] = true;
@@ -25,7 +25,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J02_ARun_CountsDistanceAndScore_EndsByDeath_BanksTheSouls()
+	public void ARun_CountsDistanceAndScore_EndsByDeath_BanksTheSouls()
 	{
 		MainControl.i.StartGame();
 		Frames(60);
@@ -51,7 +51,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J03_GaugesLightFromTheRunsSouls_AndDistanceWithFourGaugesCounts()
+	public void GaugesLightFromTheRunsSouls_AndDistanceWithFourGaugesCounts()
 	{
 		MainControl.i.StartGame();
 		DataControl.i.tempSoul = 450;
@@ -67,7 +67,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J04_UpgradeWithSouls()
+	public void UpgradeWithSouls()
 	{
 		DataManager.i.TotalSoul = 20000;
 		Tap("DataControl", "SelectUpgrade", 1);
@@ -88,7 +88,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J05_BuyPlayItemsWithSouls()
+	public void BuyPlayItemsWithSouls()
 	{
 		DataManager.i.TotalSoul = 10000;
 		Tap("DataControl", "PurchaseItem", 3);
@@ -100,7 +100,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J06_SelectAndUnlockCharacters()
+	public void SelectAndUnlockCharacters()
 	{
 		Tap("Player", "SelectCharacter", 1);
 		Assert.Equal(0, DataControl.i.selectedCharacter);
@@ -120,7 +120,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J07_SelectAndBuyCostumes_WithSoulsOrBlood()
+	public void SelectAndBuyCostumes_WithSoulsOrBlood()
 	{
 		DataManager.i.TotalSoul = 30000;
 		DataManager.i.TotalBlood = 30;
@@ -149,7 +149,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J08_SoulShop_BloodForSouls_Tabs_Close()
+	public void SoulShop_BloodForSouls_Tabs_Close()
 	{
 		Find("Shop").SetActive(true);
 		DataManager.i.TotalBlood = 5;
@@ -175,7 +175,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J09_BuyBlood_UnpaidChangesNothing_PaidAddsAndSaves()
+	public void BuyBlood_UnpaidChangesNothing_PaidAddsAndSaves()
 	{
 		Find("Shop").SetActive(true);
 		Tap("Shop", "setBloodStore");
@@ -191,7 +191,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J10_PushRewards_SoulOrBlood()
+	public void PushRewards_SoulOrBlood()
 	{
 		OneSignal.Deliver("gift", new Dictionary<string, object> { { "soul", 500 } });
 		Assert.Equal("500", Text("SoulLabel"));
@@ -206,7 +206,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J11_StoryMissions_AchievedInARunAndInTheMenu()
+	public void StoryMissions_AchievedInARunAndInTheMenu()
 	{
 		DataManager.i.TutorialPassed = true;
 		for (int m = 1; m <= 3; m++)
@@ -229,7 +229,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J12_GoogleAchievements_ReportedInARun_ShownOnTheScreen()
+	public void GoogleAchievements_ReportedInARun_ShownOnTheScreen()
 	{
 		MainControl.i.StartGame();
 		DataControl.i.gainedSoul = 100;
@@ -241,7 +241,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J13_Leaderboard_ARunsScoreSubmittedAtItsEnd_Shown()
+	public void Leaderboard_ARunsScoreSubmittedAtItsEnd_Shown()
 	{
 		MainControl.i.StartGame();
 		Frames(90);
@@ -257,7 +257,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J14_Facebook_LoginOnceRewarded_FriendsRanked_Requests()
+	public void Facebook_LoginOnceRewarded_FriendsRanked_Requests()
 	{
 		SPFacebook.instance.AddFriend("Mina", 500);
 		SPFacebook.instance.AddFriend("Jun", 900);
@@ -290,7 +290,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J15_PauseWhenTheAppLosesFocus()
+	public void PauseWhenTheAppLosesFocus()
 	{
 		MainControl.i.StartGame();
 		SPFacebook.instance.ChangeFocus(false);
@@ -304,7 +304,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J16_SaveAndLoad_AllProgress_InANewScene()
+	public void SaveAndLoad_AllProgress_InANewScene()
 	{
 		DataControl d = DataControl.i;
 		d.tiltSensitivity = 0.5f;
@@ -345,7 +345,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J17_Souls_LaidFromThePool_ValueByColourAndMultiplier_SoulPlus_Magnet_Pass_BackToThePool()
+	public void Souls_LaidFromThePool_ValueByColourAndMultiplier_SoulPlus_Magnet_Pass_BackToThePool()
 	{
 		MainControl.i.StartGame();
 		Assert.Equal(72 - 60, Souls.i.soulPool.Count);
@@ -373,7 +373,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J18_ItemPickups_AllKinds_AndTheLuckyBag()
+	public void ItemPickups_AllKinds_AndTheLuckyBag()
 	{
 		string[] row = { "ItemShield", "ItemMagnet", "ItemSoul", "ItemScore", "Blood", "ItemEventBok", "ItemBooster", "ItemSlow" };
 		MainControl.i.StartGame();
@@ -401,7 +401,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J19_ItemPlacing_OnALaidPiecePast250m_ResetAtANewRun()
+	public void ItemPlacing_OnALaidPiecePast250m_ResetAtANewRun()
 	{
 		DataControl.i.tutorialOn = false;
 		MainControl.i.StartGame();
@@ -425,7 +425,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J20_FallingFloor_ArmedWhenLaid_FallsAsThePlayerNears_AndKills()
+	public void FallingFloor_ArmedWhenLaid_FallsAsThePlayerNears_AndKills()
 	{
 		Corridor floor = Find("Corridor2").GetComponent<Corridor>();
 		MainControl.i.StartGame();
@@ -445,7 +445,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J21_Ghost_PlacedOnALaidPiece_Approaches_SoundsAndMoves_HitEmptiesTheGauges_ThenBackToPool()
+	public void Ghost_PlacedOnALaidPiece_Approaches_SoundsAndMoves_HitEmptiesTheGauges_ThenBackToPool()
 	{
 		GameObject ghost = Find("OldGhost5");
 		Animation ani = ghost.GetComponent<Animation>();
@@ -472,7 +472,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J22_DeadSun_SecondApproachCatches_Kills_ShowsItsFace_Darkens_Resets()
+	public void DeadSun_SecondApproachCatches_Kills_ShowsItsFace_Darkens_Resets()
 	{
 		DataControl.i.tutorialOn = false;
 		MainControl.i.StartGame();
@@ -499,7 +499,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J23_CameraFollowsThePlayer_AndResetsAtANewRun()
+	public void CameraFollowsThePlayer_AndResetsAtANewRun()
 	{
 		MainControl.i.StartGame();
 		Frames(60);
@@ -515,7 +515,7 @@ public class JobTests : Game
 	}
 
 	[Fact]
-	public void J24_TheTutorialRun_NoItemsOrDeadSun_ItsEndMarksTheTutorialPassed()
+	public void TheTutorialRun_NoItemsOrDeadSun_ItsEndMarksTheTutorialPassed()
 	{
 		MainControl.i.StartGame();
 		Assert.True(Corridors.i.stageTutorial);
