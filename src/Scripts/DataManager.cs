@@ -162,8 +162,8 @@ public class DataManager : MonoBehaviour {
 	}
 
 	public void SaveGGCSlot0 () {
-		string text = "soul=" + (int)TotalSoul
-			+ "\nblood=" + (int)TotalBlood
+		string text = "soul=" + TotalSoul
+			+ "\nblood=" + TotalBlood
 			+ "\nitems=" + string.Join (",", new int[] { Item1, Item2, Item3, Item4, Item5, Item6 })
 			+ "\nupgrade1=" + string.Join (",", Upgrade1)
 			+ "\nupgrade2=" + string.Join (",", Upgrade2)
