@@ -29,7 +29,6 @@ public class DataControl : MonoBehaviour
     public bool slot1Item;
     public bool slot2Item;
     public bool slot3Item;
-    public readonly int n0 = 0;
 
     // Mission Condition
 
@@ -71,18 +70,6 @@ public class DataControl : MonoBehaviour
     public int[] upgrade7Price = new int[]{6000,12000,24000,36000,48000,0 };
 
     public int[] itemPrice = new int[]{10000,10000,10000,10000,10000,10000};
-
-    public readonly int n1 = 0;
-    public readonly int n2 = 0;
-    public readonly int n3 = 0;
-    public readonly int n4 = 0;
-    public readonly int n5 = 0;
-    public readonly int n6 = 0;
-    public readonly int n7 = 0;
-    public readonly int n8 = 0;
-    public readonly int n9 = 0;
-    public readonly int n10 = 0;
-    public readonly int n11 = 0;
 
     // Mission Boards
 
